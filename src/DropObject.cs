@@ -59,7 +59,7 @@ public class DropObject: MonoBehaviour, IDropHandler, IPointerEnterHandler, IPoi
 				{
 					int targetSlotItem = int.Parse(DateFile.instance.GetActorDate(ActorMenu.instance.acotrId, slotId, false));
 					int dragSlotItem = int.Parse(DateFile.instance.GetActorDate(ActorMenu.instance.acotrId, int.Parse(eventData.pointerDrag.gameObject.name.Split(',')[1]), false));
-					DateFile.instance.actorsDate[ActorMenu.instance.acotrId][int.Parse(eventData.pointerDrag.gameObject.name.Split(',')[2])] = targetSlotItem.ToString();
+					DateFile.instance.actorsDate[ActorMenu.instance.acotrId][int.Parse(eventData.pointerDrag.gameObject.name.Split(',')[1])] = targetSlotItem.ToString();
 					DateFile.instance.actorsDate[ActorMenu.instance.acotrId][slotId] = dragSlotItem.ToString();
 				}
 				else

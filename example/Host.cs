@@ -33,13 +33,9 @@ public static class Host
 	{
 		DateFile dateFile = Add<DateFile>();
 		dateFile.gameObject.AddComponent<AudioSource>();
-		dateFile.seClips = new AudioClip[10];
-		for (int i = 0; i < dateFile.seClips.Length; i++)
-		{
-			dateFile.seClips[i] = new AudioClip { name = "Blank SE " + i };
-		}
+		dateFile.seClips = Many(10, i => new AudioClip { name = "Blank SE " + i });
 		ActorMenu actorMenu = Add<ActorMenu>();
-		actorMenu.equipToggles = Toggles(11);
+		actorMenu.equipToggles = Many(11, i => Add<Toggle>());
 		actorMenu.attChangeWindow = Window("AttChangeWindow");
 		actorMenu.attChangeText = Add<Text>();
 		actorMenu.actorFace = Add<Text>();
@@ -47,33 +43,25 @@ public static class Host
 		BattleSystem battleSystem = Add<BattleSystem>();
 		battleSystem.battleWindow = Window("BattleWindow");
 		Teaching teaching = Add<Teaching>();
-		teaching.teachingWindows = new GameObject[6];
-		for (int i = 0; i < teaching.teachingWindows.Length; i++)
-		{
-			teaching.teachingWindows[i] = Window("TeachingWindow," + i);
-		}
+		teaching.teachingWindows = Many(6, i => Window("TeachingWindow," + i));
 		TipsWindow tipsWindow = Add<TipsWindow>();
 		tipsWindow.tipsWindow = Window("TipsWindow");
 		tipsWindow.tipsText = Add<Text>();
 		WindowManage windowManage = Add<WindowManage>();
 		windowManage.informationWindow = Window("InformationWindow");
 		StartBattle startBattle = Add<StartBattle>();
-		startBattle.battlerFace = new Text[4];
-		for (int i = 0; i < startBattle.battlerFace.Length; i++)
-		{
-			startBattle.battlerFace[i] = Add<Text>();
-		}
+		startBattle.battlerFace = Many(4, i => Add<Text>());
 		WorldMapSystem worldMap = Add<WorldMapSystem>();
 		worldMap.playerFace = Add<Text>();
 		worldMap.movePath = Window("MovePath");
 		MakeSystem makeSystem = Add<MakeSystem>();
 		makeSystem.fixWindow = Window("FixWindow");
 		Warehouse warehouse = Add<Warehouse>();
-		warehouse.warehouseItemToggle = Toggles(6);
-		warehouse.actorItemToggle = Toggles(6);
+		warehouse.warehouseItemToggle = Many(6, i => Add<Toggle>());
+		warehouse.actorItemToggle = Many(6, i => Add<Toggle>());
 		ShopSystem shop = Add<ShopSystem>();
-		shop.actorItemToggle = Toggles(6);
-		shop.shopItemToggle = Toggles(6);
+		shop.actorItemToggle = Many(6, i => Add<Toggle>());
+		shop.shopItemToggle = Many(6, i => Add<Toggle>());
 		shop.shopActorId = 10004;
 		BookShopSystem bookShop = Add<BookShopSystem>();
 		bookShop.shopActorId = 10004;
@@ -90,13 +78,7 @@ public static class Host
 		string[] fields = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		ActorMenu.instance.acotrId = int.Parse(fields[0]);
 		GameObject parent = new GameObject(fields[3]);
-		SetListActor listActor = parent.AddComponent<SetListActor>();
-		listActor.moodFace = new GameObject[3];
-		for (int i = 0; i < 3; i++)
-		{
-			listActor.moodFace[i] = Window("MoodFace," + i);
-			listActor.moodFace[i].AddComponent<Image>();
-		}
+		parent.AddComponent<SetListActor>().moodFace = Many(3, i => Window("MoodFace," + i).AddComponent<Image>().gameObject);
 		GameObject container = new GameObject("Container");
 		container.transform.parent = parent.transform;
 		DropObject dropObject = new GameObject(fields[2]).AddComponent<DropObject>();
@@ -188,13 +170,8 @@ public static class Host
 		window.SetActive(false);
 		return window;
 	}
-	private static Toggle[] Toggles(int count)
+	private static T[] Many<T>(int count, Func<int, T> make)
 	{
-		Toggle[] toggles = new Toggle[count];
-		for (int i = 0; i < count; i++)
-		{
-			toggles[i] = Add<Toggle>();
-		}
-		return toggles;
+		return Enumerable.Range(0, count).Select(make).ToArray();
 	}
 }

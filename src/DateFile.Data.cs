@@ -89,7 +89,7 @@ public partial class DateFile : MonoBehaviour
 
     /// <summary>读取数据表：首行为字段编号，其后每行一个ID，空格不收录</summary>
     /// <param name="name">Data 目录下的文件名</param>
-    public static Dictionary<int, Dictionary<int, string>> LoadDate(string name)
+    private static Dictionary<int, Dictionary<int, string>> LoadDate(string name)
     {
         var date = new Dictionary<int, Dictionary<int, string>>();
         string[] lines = File.ReadAllLines(Path.Combine(Application.dataPath, "Data", name + ".txt"));

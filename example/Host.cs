@@ -84,6 +84,7 @@ public static class Host
 		DropObject dropObject = new GameObject(fields[2]).AddComponent<DropObject>();
 		dropObject.dropObjectTyp = int.Parse(fields[1]);
 		dropObject.containerImage = container.AddComponent<Image>();
+		dropObject.containerImage.color = new Color(0.5f, 0.5f, 0.5f, 1f);
 		dropObject.dropDesImage = dropObject.gameObject.AddComponent<Image>();
 		GameObject drag = new GameObject(fields[4]);
 		drag.AddComponent<DragObject>().dragDes.Add(dropObject.dropDesImage);
@@ -91,29 +92,36 @@ public static class Host
 		dropObject.OnEnable();
 		return dropObject;
 	}
-	/// <summary>Sends pointer enter and drop for one line and tells what changed, as "name: old -> new" lines.</summary>
+	/// <summary>
+	/// Sends pointer enter, drop and exit for one line and tells what each event changed, as
+	/// "event name: old -> new" lines.
+	/// </summary>
 	public static string Run(string line)
 	{
 		DropObject dropObject = Place(line, out PointerEventData eventData);
-		GameObject[] moodFace = dropObject.containerImage.transform.parent.GetComponent<SetListActor>().moodFace;
-		Dictionary<string, string> before = Snapshot(moodFace);
-		dropObject.OnPointerEnter(eventData);
-		dropObject.OnDrop(eventData);
-		Dictionary<string, string> after = Snapshot(moodFace);
 		string changes = "";
-		foreach (string key in new SortedSet<string>(new List<string>(before.Keys).Concat(after.Keys)))
+		foreach ((string name, Action send) in new (string, Action)[] { ("enter", () => dropObject.OnPointerEnter(eventData)), ("drop", () => dropObject.OnDrop(eventData)), ("exit", () => dropObject.OnPointerExit(eventData)) })
 		{
-			string old = before.GetValueOrDefault(key, "(none)");
-			string value = after.GetValueOrDefault(key, "(none)");
-			if (old != value)
+			Dictionary<string, string> before = Snapshot(dropObject);
+			send();
+			Dictionary<string, string> after = Snapshot(dropObject);
+			foreach (string key in new SortedSet<string>(new List<string>(before.Keys).Concat(after.Keys)))
 			{
-				changes += key + ": " + old + " -> " + value + "\n";
+				string old = before.GetValueOrDefault(key, "(none)");
+				string value = after.GetValueOrDefault(key, "(none)");
+				if (old != value)
+				{
+					changes += name + " " + key + ": " + old + " -> " + value + "\n";
+				}
 			}
 		}
 		return changes == "" ? "nothing changed\n" : changes;
 	}
-	/// <summary>The public state of every system, and the mood faces of the list the drop is on.</summary>
-	private static Dictionary<string, string> Snapshot(GameObject[] moodFace)
+	/// <summary>
+	/// The public state of every system, the colour of the drop's container and the mood faces of the
+	/// list the drop is on.
+	/// </summary>
+	private static Dictionary<string, string> Snapshot(DropObject dropObject)
 	{
 		Dictionary<string, string> values = new Dictionary<string, string>();
 		foreach (MonoBehaviour system in systems)
@@ -123,7 +131,8 @@ public static class Host
 				Flatten(system.GetType().Name + "." + field.Name, field.GetValue(system), values);
 			}
 		}
-		Flatten("SetListActor.moodFace", moodFace, values);
+		values["DropObject.containerImage.color"] = dropObject.containerImage.color.ToString();
+		Flatten("SetListActor.moodFace", dropObject.containerImage.transform.parent.GetComponent<SetListActor>().moodFace, values);
 		return values;
 	}
 	private static void Flatten(string name, object value, Dictionary<string, string> values)

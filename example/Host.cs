@@ -100,9 +100,9 @@ public static class Host
 	{
 		DropObject dropObject = Place(line, out PointerEventData eventData);
 		string changes = "";
+		Dictionary<string, string> before = Snapshot(dropObject);
 		foreach ((string name, Action send) in new (string, Action)[] { ("enter", () => dropObject.OnPointerEnter(eventData)), ("drop", () => dropObject.OnDrop(eventData)), ("exit", () => dropObject.OnPointerExit(eventData)) })
 		{
-			Dictionary<string, string> before = Snapshot(dropObject);
 			send();
 			Dictionary<string, string> after = Snapshot(dropObject);
 			foreach (string key in new SortedSet<string>(new List<string>(before.Keys).Concat(after.Keys)))
@@ -114,6 +114,7 @@ public static class Host
 					changes += name + " " + key + ": " + old + " -> " + value + "\n";
 				}
 			}
+			before = after;
 		}
 		return changes == "" ? "nothing changed\n" : changes;
 	}

@@ -36,33 +36,33 @@ public class ActorMenu: MonoBehaviour
 	/// <summary>Changes the actor's qi by value, never below minQi.</summary>
 	public void ChangeMianQi(int actorId, int value, int minQi)
 	{
-		DateFile.instance.actorsDate[actorId][16] = Mathf.Max(int.Parse(DateFile.instance.GetActorDate(actorId, 16, false)) + value, minQi).ToString();
+		DateFile.instance.actorsDate[actorId][16] = Mathf.Max(DateFile.instance.GetActorValue(actorId, 16, false) + value, minQi).ToString();
 	}
 	public int Poison(int actorId, int typ, bool applyBonus)
 	{
-		return int.Parse(DateFile.instance.GetActorDate(actorId, 41 + typ, applyBonus));
+		return DateFile.instance.GetActorValue(actorId, 41 + typ, applyBonus);
 	}
 	public int MaxPoison(int actorId, int typ)
 	{
-		return int.Parse(DateFile.instance.GetActorDate(actorId, 51 + typ, true));
+		return DateFile.instance.GetActorValue(actorId, 51 + typ, true);
 	}
 	/// <summary>The health the actor is missing.</summary>
 	public int Hp(int actorId, bool applyBonus)
 	{
-		return int.Parse(DateFile.instance.GetActorDate(actorId, 11, applyBonus));
+		return DateFile.instance.GetActorValue(actorId, 11, applyBonus);
 	}
 	/// <summary>The stamina the actor is missing.</summary>
 	public int Sp(int actorId, bool applyBonus)
 	{
-		return int.Parse(DateFile.instance.GetActorDate(actorId, 12, applyBonus));
+		return DateFile.instance.GetActorValue(actorId, 12, applyBonus);
 	}
 	public int MaxHp(int actorId)
 	{
-		return int.Parse(DateFile.instance.GetActorDate(actorId, 13, true));
+		return DateFile.instance.GetActorValue(actorId, 13, true);
 	}
 	public int MaxSp(int actorId)
 	{
-		return int.Parse(DateFile.instance.GetActorDate(actorId, 15, true));
+		return DateFile.instance.GetActorValue(actorId, 15, true);
 	}
 	/// <summary>
 	/// Opens the preview of each value that items add to (actor fields 501 to 516 and 601 to 614)
@@ -78,7 +78,7 @@ public class ActorMenu: MonoBehaviour
 			int change = ItemBonus(itemB, key) - ItemBonus(itemA, key);
 			if (change != 0)
 			{
-				int value = int.Parse(DateFile.instance.GetActorDate(acotrId, key, true));
+				int value = DateFile.instance.GetActorValue(acotrId, key, true);
 				text += key + ": " + value + " -> " + (value + change) + "\n";
 			}
 		}
@@ -107,7 +107,7 @@ public class ActorMenu: MonoBehaviour
 		string face = DateFile.instance.GetActorDate(actorId, 0, false);
 		for (int i = 0; i < 12; i++)
 		{
-			int itemId = int.Parse(DateFile.instance.GetActorDate(actorId, 301 + i, false));
+			int itemId = DateFile.instance.GetActorValue(actorId, 301 + i, false);
 			if (itemId > 0)
 			{
 				face += "," + DateFile.instance.GetItemDate(itemId, 0, false);

@@ -18,13 +18,13 @@ public class BattleVaule: MonoBehaviour
 	/// <param name="isEnemy">The battle side; both sides read the same data.</param>
 	public int GetDeferDefuse(bool withEquip, int actorId, bool isEnemy, int typ, int addValue)
 	{
-		return int.Parse(DateFile.instance.GetActorDate(actorId, 81 + typ, withEquip)) + addValue;
+		return DateFile.instance.GetActorValue(actorId, 81 + typ, withEquip) + addValue;
 	}
 	/// <summary>Move speed (actor field 1109, around 100) plus addValue.</summary>
 	/// <param name="isEnemy">The battle side, and inBattle whether a battle runs; both read the same data.</param>
 	/// <param name="withEquip">Counts the equipped items' bonus.</param>
 	public int GetMoveSpeed(bool isEnemy, int actorId, bool inBattle, bool withEquip, int addValue)
 	{
-		return int.Parse(DateFile.instance.GetActorDate(actorId, 1109, withEquip)) + addValue;
+		return DateFile.instance.GetActorValue(actorId, 1109, withEquip) + addValue;
 	}
 }

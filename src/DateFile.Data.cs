@@ -437,8 +437,8 @@ public partial class DateFile : MonoBehaviour
     /// <param name="withGongFa">计入装备功法给予的真气</param>
     public int GetMaxGongFaSp(int actorId, int typ, bool withGongFa)
     {
-        int num = int.Parse(this.GetActorDate(actorId, 31 + typ, false));
-        return withGongFa ? num + int.Parse(this.GetActorDate(actorId, 35 + typ, false)) : num;
+        int num = this.GetActorValue(actorId, 31 + typ, false);
+        return withGongFa ? num + this.GetActorValue(actorId, 35 + typ, false) : num;
     }
 
     /// <summary>为其他角色选择武器（装备栏 301 至 303）</summary>
@@ -488,7 +488,7 @@ public partial class DateFile : MonoBehaviour
     /// <summary>角色基础属性（角色字段 61 至 66）</summary>
     public int BaseAttr(int actorId, int index, int addValue)
     {
-        return int.Parse(this.GetActorDate(actorId, 61 + index, false)) + addValue;
+        return this.GetActorValue(actorId, 61 + index, false) + addValue;
     }
 
     public int GetActorValue(int actorId, int key, bool applyBonus)
@@ -512,13 +512,13 @@ public partial class DateFile : MonoBehaviour
     /// <summary>角色名誉（角色字段 18）</summary>
     public int GetActorFame(int actorId)
     {
-        return int.Parse(this.GetActorDate(actorId, 18, false));
+        return this.GetActorValue(actorId, 18, false);
     }
 
     /// <summary>角色立场：角色字段 4（0 至 100）每 20 为一档</summary>
     public int GetActorGoodness(int actorId)
     {
-        return Mathf.Clamp(int.Parse(this.GetActorDate(actorId, 4, false)) / 20, 0, 4);
+        return Mathf.Clamp(this.GetActorValue(actorId, 4, false) / 20, 0, 4);
     }
 
     /// <summary>角色是否在战斗中：0 否，1 我方，2 敌方</summary>

@@ -11,7 +11,7 @@ public class UIDate: MonoBehaviour
 	/// <param name="canNegative">Whether the resource may fall below 0.</param>
 	public void ChangeResource(int actorId, int typ, int value, bool canNegative)
 	{
-		int resource = int.Parse(DateFile.instance.GetActorDate(actorId, 401 + typ, false)) + value;
+		int resource = DateFile.instance.GetActorValue(actorId, 401 + typ, false) + value;
 		DateFile.instance.actorsDate[actorId][401 + typ] = (canNegative ? resource : Mathf.Max(resource, 0)).ToString();
 	}
 }

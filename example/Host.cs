@@ -111,12 +111,17 @@ public static class Host
 				string value = after.GetValueOrDefault(key, "(none)");
 				if (old != value)
 				{
-					changes += name + " " + key + ": " + old + " -> " + value + "\n";
+					changes += name + " " + key + ": " + OneLine(old) + " -> " + OneLine(value) + "\n";
 				}
 			}
 			before = after;
 		}
 		return changes == "" ? "nothing changed\n" : changes;
+	}
+	/// <summary>Puts a value of several lines, such as the stat preview, on one line.</summary>
+	private static string OneLine(string value)
+	{
+		return (value ?? "").TrimEnd('\n').Replace("\n", "; ");
 	}
 	/// <summary>
 	/// The public state of every system, the colour of the drop's container and the mood faces of the

@@ -172,7 +172,7 @@ public partial class DateFile : MonoBehaviour
     /// <summary>装备物品：物品从角色的物品中放入装备栏，原先的装备回到物品中，itemId 为 0 时清空装备栏</summary>
     public void SetActorEquip(int actorId, int slot, int itemId)
     {
-        int oldItemId = int.Parse(this.actorsDate[actorId][slot]);
+        int oldItemId = this.GetActorValue(actorId, slot, false);
         if (oldItemId > 0)
         {
             this.GetItem(actorId, oldItemId, 1);
@@ -273,7 +273,7 @@ public partial class DateFile : MonoBehaviour
     /// <param name="updateFavor">更新人物列表中的好感</param>
     public void ChangeFavor(int actorId, int value, bool updateFace, bool updateFavor)
     {
-        this.actorsDate[actorId][21] = (int.Parse(this.actorsDate[actorId][21]) + value).ToString();
+        this.actorsDate[actorId][21] = (this.GetActorValue(actorId, 21, false) + value).ToString();
         if (updateFace)
         {
             this.needUpdateFace = true;
@@ -288,7 +288,7 @@ public partial class DateFile : MonoBehaviour
     /// <param name="add">为真时在原心情上增加，否则直接设置</param>
     public void SetActorMood(int actorId, int value, int max, bool add)
     {
-        int mood = add ? int.Parse(this.actorsDate[actorId][17]) + value : value;
+        int mood = add ? this.GetActorValue(actorId, 17, false) + value : value;
         this.actorsDate[actorId][17] = Mathf.Min(mood, max).ToString();
     }
 

@@ -841,7 +841,7 @@ public partial class DateFile : MonoBehaviour
                             num += (Mathf.Min(num12, 100) / 20 - 2) * num11;
                         }
                     }
-                    int num13 = int.Parse(this.gongFaFPowerDate[key][201]);
+                    int num13 = int.Parse(this.gongFaFPowerDate[key][202]);
                     if(num13 > 0)
                     {
                         int num14 = int.Parse(this.GetActorDate(actorId, 4, false));

@@ -100,6 +100,10 @@ public class DateFileTest
 		Assert.Equal(24, date.GetGongFaUseNeed(10001, 201));
 		Assert.Equal(150 + 161 + 93 + 40 + 125, date.GetGongFaBaseScore(10001, 201));
 		Assert.Equal(100, date.GetGongFaBasePower(0, 201));
+		// Entry 202 of row 1 adds one step of 5 for entry 4 at 30.
+		date.gongFaFPowerDate[1][202] = "5";
+		date.actorsDate[10001][4] = "30";
+		Assert.Equal(166, date.GetGongFaBasePower(10001, 201));
 	}
 	[Fact]
 	public void TheCacheGivesTheComputedValueUntilStopped()

@@ -609,10 +609,10 @@ public class DropObject: MonoBehaviour, IDropHandler, IPointerEnterHandler, IPoi
 			{
 			case 0:
 			{
-				// Moving an item between equip slots shows no stat preview.
+				// Moving an item between equip slots shows no stat preview, but is still highlighted.
 				if (eventData.pointerDrag.gameObject.name.Split(',').Length > 2)
 				{
-					return;
+					break;
 				}
 				int attIdA = int.Parse(DateFile.instance.GetActorDate(ActorMenu.instance.acotrId, int.Parse(base.name.Split(',')[1]), false));
 				int attIdB = int.Parse(eventData.pointerDrag.gameObject.name.Split(',')[1]);

@@ -463,7 +463,7 @@ public partial class DateFile : MonoBehaviour
             {
                 this.SetActorEquip(actorId, slot, 0);
             }
-            if (this.actorsDate[actorId][slot] != "0")
+            if (this.GetActorValue(actorId, slot, false) != 0)
             {
                 continue;
             }

@@ -117,22 +117,18 @@ public class DropObject: MonoBehaviour, IDropHandler, IPointerEnterHandler, IPoi
 				{
 					if (!DateFile.instance.acotrTeamDate.Contains(ActorMenu.instance.acotrId))
 					{
-						float x = -770f;
-						float y = 365f;
 						TipsWindow.instance.SetTips(0, new string[1]
 						{
 							DateFile.instance.SetColoer(20008, DateFile.instance.GetActorDate(ActorMenu.instance.acotrId, 0, false)) + DateFile.instance.massageDate[304][0]
-						}, 180, x, y, 400, 100);
+						}, 180, -770f, 365f, 400, 100);
 						return;
 					}
 					if (!DateFile.instance.acotrTeamDate.Contains(actorID))
 					{
-						float x2 = -400f;
-						float y2 = 315f;
 						TipsWindow.instance.SetTips(0, new string[1]
 						{
 							DateFile.instance.SetColoer(20008, DateFile.instance.GetActorDate(actorID, 0, false)) + DateFile.instance.massageDate[304][1]
-						}, 180, x2, y2, 400, 100);
+						}, 180, -400f, 315f, 400, 100);
 						return;
 					}
 				}
@@ -202,8 +198,7 @@ public class DropObject: MonoBehaviour, IDropHandler, IPointerEnterHandler, IPoi
 							moodFace[j].SetActive(show);
 							if (show)
 							{
-								Component[] componentsInChildren = moodFace[j].GetComponentsInChildren<Component>();
-								foreach (Component component in componentsInChildren)
+								foreach (Component component in moodFace[j].GetComponentsInChildren<Component>())
 								{
 									if (component is Graphic)
 									{

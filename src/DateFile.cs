@@ -5,46 +5,46 @@ using UnityEngine;
 public partial class DateFile : MonoBehaviour
 {
     /// <summary>添加或改变角色功法等级</summary>
-    /// <param name="key">角色ID</param>
+    /// <param name="actorId">角色ID</param>
     /// <param name="gongFaId">功法ID</param>
     /// <param name="gongFaLevel">功法等级</param>
     /// <param name="gongFaFLevel">功法领悟度</param>
     /// <param name="badFLevel">功法败域度</param>
-    public void ChangeActorGongFa(int key, int gongFaId, int gongFaLevel, int gongFaFLevel, int badFLevel, bool nomoUp = true)
+    public void ChangeActorGongFa(int actorId, int gongFaId, int gongFaLevel, int gongFaFLevel, int badFLevel, bool nomoUp = true)
     {
         // Only the main character, when nomoUp is true, is held to the 25-point step cap. Every
         // other character, and the main character with nomoUp false, may reach 100 directly. For a
         // technique learned for the first time, this starting cap of 25 applies to the initial
         // level.
-        int num = (key == MianActorID() && nomoUp) ? 25 : 100;
-        if (actorGongFas[key].ContainsKey(gongFaId))
+        int maxLevel = (actorId == MianActorID() && nomoUp) ? 25 : 100;
+        if (actorGongFas[actorId].ContainsKey(gongFaId))
         {
-            if(key == MianActorID() && nomoUp)
+            if(actorId == MianActorID() && nomoUp)
             {
                 // The main character's level cap rises in steps of 25. The cap is the next
                 // multiple of 25 at or above the current level, so one call can never carry the
                 // level past that step. A technique at 30 is capped at 50, and one at exactly 50
                 // stays capped at 50.
-                num = actorGongFas[key][gongFaId][0] <= 25 ? 25 : (actorGongFas[key][gongFaId][0] <= 50 ? 50 : (actorGongFas[key][gongFaId][0] <= 75 ? 75 : 100));
+                maxLevel = actorGongFas[actorId][gongFaId][0] <= 25 ? 25 : (actorGongFas[actorId][gongFaId][0] <= 50 ? 50 : (actorGongFas[actorId][gongFaId][0] <= 75 ? 75 : 100));
             }
             // The level is kept within 0 to the cap, and comprehension and bad comprehension
             // within 0 to 10. Negative deltas therefore lower a value but never below zero.
-            actorGongFas[key][gongFaId][0] = Mathf.Clamp(actorGongFas[key][gongFaId][0] + gongFaLevel, 0, num);
-            actorGongFas[key][gongFaId][1] = Mathf.Clamp(actorGongFas[key][gongFaId][1] + gongFaFLevel, 0, 10);
-            actorGongFas[key][gongFaId][2] = Mathf.Clamp(actorGongFas[key][gongFaId][2] + badFLevel, 0, 10);
+            actorGongFas[actorId][gongFaId][0] = Mathf.Clamp(actorGongFas[actorId][gongFaId][0] + gongFaLevel, 0, maxLevel);
+            actorGongFas[actorId][gongFaId][1] = Mathf.Clamp(actorGongFas[actorId][gongFaId][1] + gongFaFLevel, 0, 10);
+            actorGongFas[actorId][gongFaId][2] = Mathf.Clamp(actorGongFas[actorId][gongFaId][2] + badFLevel, 0, 10);
         }
         else
         {
-            actorGongFas[key].Add(gongFaId, new int[]
+            actorGongFas[actorId].Add(gongFaId, new int[]
             {
-                Mathf.Clamp(gongFaLevel, 0, num),
+                Mathf.Clamp(gongFaLevel, 0, maxLevel),
                 Mathf.Clamp(gongFaFLevel, 0, 10),
                 Mathf.Clamp(badFLevel, 0, 10)
             });
             // The score bonus is granted only the first time the main character learns a
             // technique. Raising an existing entry never adds it again, so later calls cannot
             // count it twice.
-            if (key == MianActorID())
+            if (actorId == MianActorID())
             {
                 this.AddActorScore(301, int.Parse(this.gongFaDate[gongFaId][2])* 100);//功法评分
             }
@@ -53,7 +53,7 @@ public partial class DateFile : MonoBehaviour
         // entry is dropped whenever the AI cache is active.
         if (calcAICache)
         {
-            AICache_RemoveQiTypAICache(key);
+            AICache_RemoveQiTypAICache(actorId);
         }
     }
 
@@ -63,26 +63,26 @@ public partial class DateFile : MonoBehaviour
     /// <param name="fLevel">技艺领悟度</param>
     public void ChangeMianSkill(int skillId, int level, int fLevel, bool nomoUp = true)
     {
-        int num = nomoUp ? 25 : 100;
+        int maxLevel = nomoUp ? 25 : 100;
         if (this.actorSkills.ContainsKey(skillId))
         {
-            int i = GetSkillLevel(skillId);
+            int skillLevel = GetSkillLevel(skillId);
             if(nomoUp)
             {
                 // This is the same stepped cap as for techniques: a craft at 26 to 50 is capped at
                 // 50. Only a call with nomoUp false lifts the cap to 100 in one go.
-                num = i <= 25 ? 25 : (i <= 50 ? 50 : (i <= 75 ? 75 : 100));
+                maxLevel = skillLevel <= 25 ? 25 : (skillLevel <= 50 ? 50 : (skillLevel <= 75 ? 75 : 100));
             }
             // The level is read through GetSkillLevel, which returns 0 while there is no main
             // character, so the new level then starts from zero plus the delta.
-            this.actorSkills[skillId][0] = Mathf.Clamp(i + level, 0, num);
+            this.actorSkills[skillId][0] = Mathf.Clamp(skillLevel + level, 0, maxLevel);
             this.actorSkills[skillId][1] = Mathf.Clamp(this.actorSkills[skillId][1] + fLevel, 0, 10);
         }
         else
         {
             this.actorSkills.Add(skillId, new int[]
             {
-                Mathf.Clamp(level, 0, num),
+                Mathf.Clamp(level, 0, maxLevel),
                 Mathf.Clamp(fLevel, 0, 10)
             });
             // The craft score is added only when the craft is first learned, scaled by 100 from
@@ -128,22 +128,22 @@ public partial class DateFile : MonoBehaviour
             // Actor 0 always counts as having full comprehension.
             return 10;
         }
-        int num = GetGongFaLevel(actorId, gongFaId)[1];
+        int fLevel = GetGongFaLevel(actorId, gongFaId)[1];
         // Studied book pages count only for the main character and only for a technique already
         // learned. Each page marked 1 adds one point. A stored comprehension of 6 with three
         // studied pages gives 9, and the result is clamped to 10.
         if (actorId == this.MianActorID() && this.actorGongFas[actorId].ContainsKey(gongFaId) && this.gongFaBookPages.ContainsKey(gongFaId))
         {
-            int[] array = this.gongFaBookPages[gongFaId];
-            for (int i = 0; i < array.Length; i++)
+            int[] pages = this.gongFaBookPages[gongFaId];
+            for (int i = 0; i < pages.Length; i++)
             {
-                if (array[i] == 1)
+                if (pages[i] == 1)
                 {
-                    num++;
+                    fLevel++;
                 }
             }
         }
-        return Mathf.Clamp(num, 0, 10);
+        return Mathf.Clamp(fLevel, 0, 10);
     }
 
     /// <summary>获得功法的偏转 0:刚 1:柔</summary>
@@ -155,26 +155,25 @@ public partial class DateFile : MonoBehaviour
         {
             return result;
         }
-        int num = GetGongFaFLevel(actorId, gongFaId);
+        int fLevel = GetGongFaFLevel(actorId, gongFaId);
         // By default the deviation is soft (1) when bad comprehension exceeds half of the
         // comprehension, using integer halving. With comprehension 7 the threshold is 3, so a bad
         // comprehension of 4 gives soft.
-        int num2 = ((this.GetGongFaLevel(actorId, gongFaId)[2] > num / 2) ? 1 : 0);
-        var dictionary = this.gongFaDate[gongFaId];
+        int fTyp = ((this.GetGongFaLevel(actorId, gongFaId)[2] > fLevel / 2) ? 1 : 0);
+        var gongFa = this.gongFaDate[gongFaId];
         // Techniques of a nonzero family may have their deviation flipped by an equipped core
         // technique whose comprehension is at least 5. A match on the power table entry for the
         // opposite deviation overrides the default and returns at once.
-        if (int.Parse(dictionary[1]) > 0)
+        if (int.Parse(gongFa[1]) > 0)
         {
-            var array = GetActorEquipGongFa(actorId)[0];
-            foreach (var num3 in array)
+            foreach (var coreGongFaId in GetActorEquipGongFa(actorId)[0])
             {
-                if (num3 > 0 && GetGongFaFLevel(actorId, num3) >= 5)
+                if (coreGongFaId > 0 && GetGongFaFLevel(actorId, coreGongFaId) >= 5)
                 {
                     // The core technique's own deviation picks which of two power table columns
                     // applies: 103 for hard, 104 for soft.
-                    int key = int.Parse(this.gongFaDate[num3][103 + this.GetGongFaFTyp(actorId, num3)]);
-                    if (num2 == 1 && int.Parse(this.gongFaFPowerDate[key][8]) == int.Parse(dictionary[4]))
+                    int key = int.Parse(this.gongFaDate[coreGongFaId][103 + this.GetGongFaFTyp(actorId, coreGongFaId)]);
+                    if (fTyp == 1 && int.Parse(this.gongFaFPowerDate[key][8]) == int.Parse(gongFa[4]))
                     {
                         if (calcCache)
                         {
@@ -182,7 +181,7 @@ public partial class DateFile : MonoBehaviour
                         }
                         return 0;
                     }
-                    if (num2 == 0 && int.Parse(this.gongFaFPowerDate[key][9]) == int.Parse(dictionary[4]))
+                    if (fTyp == 0 && int.Parse(this.gongFaFPowerDate[key][9]) == int.Parse(gongFa[4]))
                     {
                         if (calcCache)
                         {
@@ -197,9 +196,9 @@ public partial class DateFile : MonoBehaviour
         // so a cached answer always matches the computed one.
         if (calcCache)
         {
-            AddGongFaFTypCache(actorId, gongFaId, num2);
+            AddGongFaFTypCache(actorId, gongFaId, fTyp);
         }
-        return num2;
+        return fTyp;
     }
 
     /// <summary>获取主角技艺等级</summary>
@@ -212,12 +211,12 @@ public partial class DateFile : MonoBehaviour
         {
             return 0;
         }
-        int a = 0;
+        int level = 0;
         if(this.actorSkills.ContainsKey(skillId))
         {
-            a = this.actorSkills[skillId][0];
+            level = this.actorSkills[skillId][0];
         }
-        return a;
+        return level;
     }
 
     /// <summary>获取主角技艺领悟度</summary>
@@ -228,10 +227,10 @@ public partial class DateFile : MonoBehaviour
         {
             return 0;
         }
-        int num = 0;
+        int fLevel = 0;
         if(this.actorSkills.ContainsKey(skillId))
         {
-            num = this.actorSkills[skillId][1];
+            fLevel = this.actorSkills[skillId][1];
             // Book pages add to comprehension only for a craft already learned. An unlearned craft
             // reads as 0 even if pages were studied.
             if(this.skillBookPages.ContainsKey(skillId))
@@ -240,12 +239,12 @@ public partial class DateFile : MonoBehaviour
                 {
                     if(this.skillBookPages[skillId][i] == 1)
                     {
-                        num++;
+                        fLevel++;
                     }
                 }
             }
         }
-        return Mathf.Clamp(num, 0, 10);
+        return Mathf.Clamp(fLevel, 0, 10);
     }
 
     /// <summary>获得技艺类型的等级或数量</summary>
@@ -294,30 +293,30 @@ public partial class DateFile : MonoBehaviour
         }
         int powerSum = 0;
         int gongFaSize = 0;
-        // One slot per tier from 1 to 9. Table entry 2 minus 1 is the slot index, so a tier
+        // One slot per tierIndex from 1 to 9. Table entry 2 minus 1 is the slot index, so a tierIndex
         // outside 1 to 9 would fall outside this array.
-        int[] levels = new int[9];
+        int[] tierPowers = new int[9];
         List<int> gongFaIds = new List<int>(this.actorGongFas[actorId].Keys);
         for (int i = 0; i < gongFaIds.Count; i++)
         {
             int gongFaId = gongFaIds[i];
             if (int.Parse(gongFaDate[gongFaId][1]) == typ)
             {
-                int gongFaLevel = int.Parse(gongFaDate[gongFaId][2]) - 1;
-                int f = Convert.ToInt32((float)GetGongFaFLevel(actorId, gongFaId) * float.Parse(gongFaDate[gongFaId][5]));
-                // Only the strongest technique of each tier counts toward the sum, while the size
-                // count still includes every matching technique. Two tier-3 techniques scoring 40
+                int tierIndex = int.Parse(gongFaDate[gongFaId][2]) - 1;
+                int power = Convert.ToInt32(GetGongFaFLevel(actorId, gongFaId) * float.Parse(gongFaDate[gongFaId][5]));
+                // Only the strongest technique of each tierIndex counts toward the sum, while the size
+                // count still includes every matching technique. Two tierIndex-3 techniques scoring 40
                 // and 60 add 60, not 100.
-                if (f > levels[gongFaLevel])
+                if (power > tierPowers[tierIndex])
                 {
-                    levels[gongFaLevel] = f;
+                    tierPowers[tierIndex] = power;
                 }
                 gongFaSize++;
             }
         }
-        for(int i = 0; i < levels.Length; i++)
+        for(int i = 0; i < tierPowers.Length; i++)
         {
-            powerSum += levels[i];
+            powerSum += tierPowers[i];
         }
         // The food bonus applies to the main character only.
         if(actorId == this.MianActorID() && StorySystem.instance.useFoodId > 0)
@@ -332,18 +331,18 @@ public partial class DateFile : MonoBehaviour
     /// <param name="gongFaId">功法ID</param>
     public int GetGongFaBaseScore(int actorId, int gongFaId)
     {
-        if(this.calcCache && this.GetGongFaBaseScoreCache(actorId, gongFaId, out int result1))
+        if(this.calcCache && this.GetGongFaBaseScoreCache(actorId, gongFaId, out int cachedScore))
         {
-            return result1;
+            return cachedScore;
         }
         int result = int.Parse(this.gongFaDate[gongFaId][2]) * 50 + this.GetGongFaBasePower(actorId, gongFaId) + this.GetGongFaUsePower(actorId, gongFaId);
-        int num2 = this.GetGongFaLevel(actorId, gongFaId)[0];
-        int num3 = this.GetGongFaFLevel(actorId, gongFaId) * 10;
+        int level = this.GetGongFaLevel(actorId, gongFaId)[0];
+        int scaledFLevel = this.GetGongFaFLevel(actorId, gongFaId) * 10;
         // A level at 100 is weighted 1.5 times, and below that 1 times: level 100 adds 150, level
         // 99 adds 99. Comprehension is scaled by 10 first, and from 50 (comprehension 5 or more)
         // it is weighted 2.5 times, so comprehension 5 adds 125.
-        result += num2 * (num2 >= 100 ? 150 : 100) / 100;
-        result += num3 * (num3 >= 50 ? 250 : 100) / 100;
+        result += level * (level >= 100 ? 150 : 100) / 100;
+        result += scaledFLevel * (scaledFLevel >= 50 ? 250 : 100) / 100;
         if(this.calcCache)
         {
             AddGongFaBaseScoreCache(actorId, gongFaId, result);

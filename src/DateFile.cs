@@ -672,8 +672,8 @@ public partial class DateFile : MonoBehaviour
         {
             // Group 0 holds 4 slots and groups 1 to 4 hold 9, matching the sizes used in
             // SetActorEquipGongFa.
-            int num3 = i == 0 ? 4 : 9;
-            for(int j = 0; j < num3; j++)
+            int slotCount = i == 0 ? 4 : 9;
+            for(int j = 0; j < slotCount; j++)
             {
                 int gongFaId = equipGongFaList[i][j];
                 if(gongFaId > 0)
@@ -694,10 +694,10 @@ public partial class DateFile : MonoBehaviour
         {
             actorPowerDate[1] /= actorPowerSub;
         }
-        actorPowerDate[0] += (int)this.GetMaxGongFaSp(actorId, 0, true) * 40;
-        actorPowerDate[0] += (int)this.GetMaxGongFaSp(actorId, 1, true) * 40;
-        actorPowerDate[0] += (int)this.GetMaxGongFaSp(actorId, 2, true) * 40;
-        actorPowerDate[0] += (int)this.GetMaxGongFaSp(actorId, 3, true) * 40;
+        actorPowerDate[0] += this.GetMaxGongFaSp(actorId, 0, true) * 40;
+        actorPowerDate[0] += this.GetMaxGongFaSp(actorId, 1, true) * 40;
+        actorPowerDate[0] += this.GetMaxGongFaSp(actorId, 2, true) * 40;
+        actorPowerDate[0] += this.GetMaxGongFaSp(actorId, 3, true) * 40;
         actorPowerDate[0] += int.Parse(GetActorDate(actorId, 901, false)) * 500;
         for(int i = 0; i < 6; i++)
         {
@@ -752,12 +752,12 @@ public partial class DateFile : MonoBehaviour
             // as percentages. The Max with 1 guards against zero maxima, and the Max with 0 keeps
             // a share over 100 from turning the score negative. At 30 percent poison a score of
             // 1000 becomes 700.
-            int num8 = actorPoison * 100 / Mathf.Max(actorMaxPoison, 1);
-            int num9 = (ActorMenu.instance.Hp(actorId, true) + ActorMenu.instance.Sp(actorId, true)) * 100 / Mathf.Max(ActorMenu.instance.MaxHp(actorId) + ActorMenu.instance.MaxSp(actorId), 1);
+            int poisonShare = actorPoison * 100 / Mathf.Max(actorMaxPoison, 1);
+            int missingShare = (ActorMenu.instance.Hp(actorId, true) + ActorMenu.instance.Sp(actorId, true)) * 100 / Mathf.Max(ActorMenu.instance.MaxHp(actorId) + ActorMenu.instance.MaxSp(actorId), 1);
             // This step runs only when the actor menu exists, so the same actor can score
             // differently depending on whether that menu is loaded.
-            actorPowerDate[0] = actorPowerDate[0] * Mathf.Max(100 - num8, 0) / 100;
-            actorPowerDate[0] = actorPowerDate[0] * Mathf.Max(100 - num9, 0) / 100;
+            actorPowerDate[0] = actorPowerDate[0] * Mathf.Max(100 - poisonShare, 0) / 100;
+            actorPowerDate[0] = actorPowerDate[0] * Mathf.Max(100 - missingShare, 0) / 100;
         }
         // Results are stored as strings in entries 993 and 994 of the actor record.
         this.actorsDate[actorId][993] = actorPowerDate[0].ToString();
@@ -974,38 +974,38 @@ public partial class DateFile : MonoBehaviour
         {
             return 100;
         }
-        int result1 = 0;
+        int cachedPower = 0;
         // The cache is bypassed when levelTyp is given, because that mode assumes level 100 and no
         // bad comprehension instead of the actor's real values.
-        if(calcCache && levelTyp == -1 && GetGongFaUsePowerCache(actorId, gongFaId, out result1))
+        if(calcCache && levelTyp == -1 && GetGongFaUsePowerCache(actorId, gongFaId, out cachedPower))
         {
-            return result1;
+            return cachedPower;
         }
         var arrList = this.GetGongFaDateArr(gongFaId, 710);
         if(arrList.Count > 0)
         {
-            int num = 0;
-            int num2 = levelTyp == -1 ? this.GetGongFaLevel(actorId, gongFaId)[0] : 100;
-            int num3 = levelTyp == -1 ? this.GetGongFaLevel(actorId, gongFaId)[2] : 0;
-            int num4 = this.GetGongFaMaxUsePower(actorId, gongFaId, levelTyp);
+            int powerSum = 0;
+            int level = levelTyp == -1 ? this.GetGongFaLevel(actorId, gongFaId)[0] : 100;
+            int badFLevel = levelTyp == -1 ? this.GetGongFaLevel(actorId, gongFaId)[2] : 0;
+            int maxUsePower = this.GetGongFaMaxUsePower(actorId, gongFaId, levelTyp);
             for(int i = 0; i < arrList.Count; i++)
             {
-                int num5 = arrList[i].i0;
-                float num6 = arrList[i].f1;
+                int attrId = arrList[i].i0;
+                float needFactor = arrList[i].f1;
                 // Entries with a non-positive attribute id or need factor are skipped but still
                 // count in the divisor for the average.
-                if(num5 <= 0 || num6 <= 0f)
+                if(attrId <= 0 || needFactor <= 0f)
                 {
                     continue;
                 }
-                int gongFaNeedValue = this.GetGongFaNeedValue(actorId, gongFaId, num2, num3, num6);
+                int gongFaNeedValue = this.GetGongFaNeedValue(actorId, gongFaId, level, badFLevel, needFactor);
                 // Each attribute's power is 100 plus the percentage by which the actor exceeds the
                 // need, capped by the maximum. With a need of 50 and a value of 75 this gives 150.
                 // Max(1, need) avoids a division by zero.
-                num += UnityEngine.Mathf.Min(100 + (this.GetActorValue(actorId, num5, true) - gongFaNeedValue) * 100 / UnityEngine.Mathf.Max(1, gongFaNeedValue), num4);
+                powerSum += Mathf.Min(100 + (this.GetActorValue(actorId, attrId, true) - gongFaNeedValue) * 100 / Mathf.Max(1, gongFaNeedValue), maxUsePower);
             }
             // The average power never drops below 20, however far short the actor falls.
-            int result = UnityEngine.Mathf.Max(20, num / arrList.Count);
+            int result = Mathf.Max(20, powerSum / arrList.Count);
             if(calcCache && levelTyp == -1)
             {
                 AddGongFaUsePowerCache(actorId, gongFaId, result);
@@ -1027,41 +1027,40 @@ public partial class DateFile : MonoBehaviour
     /// <param name="baseNeedValue">基础需要数值</param>
     public int GetGongFaNeedValue(int actorId, int gongFaId, int gongFaLevel, int gongFaBadLevel, float baseNeedValue)
     {
-        int num = 100;
+        int levelBand = 100;
         // The need scales with the level's 25-point band, not the exact level: level 30 uses 50.
         if(gongFaLevel <= 25)
         {
-            num = 25;
+            levelBand = 25;
         }
         else if(gongFaLevel <= 50)
         {
-            num = 50;
+            levelBand = 50;
         }
         else if(gongFaLevel <= 75)
         {
-            num = 75;
+            levelBand = 75;
         }
-        int num2 = Convert.ToInt32(baseNeedValue * num);
+        int needValue = Convert.ToInt32(baseNeedValue * levelBand);
         // Each point of bad comprehension lowers the factor by 5 from 150, and matching core
         // bonuses lower it further.
-        int num3 = 150 - gongFaBadLevel * 5;
-        var array = this.GetActorEquipGongFa(actorId)[0];
-        foreach(int num4 in array)
+        int factor = 150 - gongFaBadLevel * 5;
+        foreach(int coreGongFaId in this.GetActorEquipGongFa(actorId)[0])
         {
-            if(num4 > 0 && GetGongFaFLevel(actorId, num4) >= 5)
+            if(coreGongFaId > 0 && GetGongFaFLevel(actorId, coreGongFaId) >= 5)
             {
-                int key = int.Parse(this.gongFaDate[num4][103 + this.GetGongFaFTyp(actorId, num4)]);
+                int key = int.Parse(this.gongFaDate[coreGongFaId][103 + this.GetGongFaFTyp(actorId, coreGongFaId)]);
                 int[] powerArr = this.GetGongFaFPowerDateArr(key, 11);
                 int gongFaFPowerNeedValue = powerArr[1];
                 if(gongFaFPowerNeedValue > 0 && powerArr[0] == int.Parse(this.gongFaDate[gongFaId][4]))
                 {
-                    num3 -= gongFaFPowerNeedValue;
+                    factor -= gongFaFPowerNeedValue;
                 }
             }
         }
         // The result is rounded to a multiple of 5. With a base of 1.0 at level band 50 and bad
         // comprehension 0, 50 × 150 / 500 = 15, giving 75.
-        return Convert.ToInt32(num2 * num3 / 500f) * 5;
+        return Convert.ToInt32(needValue * factor / 500f) * 5;
     }
 
     /// <summary>获取功法威力上限</summary>
@@ -1075,30 +1074,29 @@ public partial class DateFile : MonoBehaviour
         }
         // The maximum rises by entry 711 for each point that comprehension exceeds bad
         // comprehension, and falls by the same amount when bad comprehension is higher.
-        int num = int.Parse(this.gongFaDate[gongFaId][711]) * (this.GetGongFaFLevel(actorId, gongFaId) - GetGongFaLevel(actorId, gongFaId)[2]);
+        int powerBonus = int.Parse(this.gongFaDate[gongFaId][711]) * (this.GetGongFaFLevel(actorId, gongFaId) - GetGongFaLevel(actorId, gongFaId)[2]);
         if(int.Parse(this.gongFaDate[gongFaId][1]) > 0)
         {
-            var array = this.GetActorEquipGongFa(actorId)[0];
-            foreach(int num2 in array)
+            foreach(int coreGongFaId in this.GetActorEquipGongFa(actorId)[0])
             {
-                if(num2 > 0 && GetGongFaFLevel(actorId, num2) >= 5)
+                if(coreGongFaId > 0 && GetGongFaFLevel(actorId, coreGongFaId) >= 5)
                 {
-                    int key = int.Parse(this.gongFaDate[num2][103 + this.GetGongFaFTyp(actorId, num2)]);
-                    int num3 = int.Parse(this.gongFaFPowerDate[key][1]);
-                    if(num3 > 0 && int.Parse(this.gongFaDate[gongFaId][3]) == num3)
+                    int key = int.Parse(this.gongFaDate[coreGongFaId][103 + this.GetGongFaFTyp(actorId, coreGongFaId)]);
+                    int entry3Value = int.Parse(this.gongFaFPowerDate[key][1]);
+                    if(entry3Value > 0 && int.Parse(this.gongFaDate[gongFaId][3]) == entry3Value)
                     {
-                        num += 20;
+                        powerBonus += 20;
                     }
                     int[] powerArr = this.GetGongFaFPowerDateArr(key, 10);
-                    int num4 = powerArr[1];
-                    if(num4 > 0 && int.Parse(this.gongFaDate[gongFaId][4]) == powerArr[0])
+                    int typBonus = powerArr[1];
+                    if(typBonus > 0 && int.Parse(this.gongFaDate[gongFaId][4]) == powerArr[0])
                     {
-                        num += num4;
+                        powerBonus += typBonus;
                     }
                 }
             }
         }
-        return 100 + num;
+        return 100 + powerBonus;
     }
 
     /// <summary>获取功法消耗破绽预备度减少量</summary>
@@ -1107,33 +1105,33 @@ public partial class DateFile : MonoBehaviour
     public int GetGongFaUseNeed(int actorId, int gongFaId)
     {
         int result = int.Parse(this.gongFaDate[gongFaId][9]);
-        int num = 100;
+        int percent = 100;
         var gongFa = new Dictionary<int, int[]>(this.GetActorEquipGongFa(actorId));
         for(int i = 0; i < gongFa[0].Length; i++)
         {
-            int key = gongFa[0][i];
-            if(key > 0 && GetGongFaFLevel(actorId, key) >= 5)
+            int coreGongFaId = gongFa[0][i];
+            if(coreGongFaId > 0 && GetGongFaFLevel(actorId, coreGongFaId) >= 5)
             {
-                int key2 = int.Parse(this.gongFaDate[key][103 + this.GetGongFaFTyp(actorId, key)]);
+                int key = int.Parse(this.gongFaDate[coreGongFaId][103 + this.GetGongFaFTyp(actorId, coreGongFaId)]);
                 // Entry 4 of the power table is a pair "type&reduction" in percent. Matching core
                 // techniques stack their reductions, and the result is clamped to 0 to 100.
-                int num2 = int.Parse(this.gongFaFPowerDate[key2][4].Split(new char[]
+                int reduction = int.Parse(this.gongFaFPowerDate[key][4].Split(new char[]
                 {
                     '&'
                 })[1]);
-                if(num2 > 0)
+                if(reduction > 0)
                 {
-                    int num3 = int.Parse(this.gongFaFPowerDate[key2][4].Split(new char[]
+                    int reductionTyp = int.Parse(this.gongFaFPowerDate[key][4].Split(new char[]
                     {
                         '&'
                     })[0]);
-                    if(num3 == int.Parse(this.gongFaDate[gongFaId][4]))
+                    if(reductionTyp == int.Parse(this.gongFaDate[gongFaId][4]))
                     {
-                        num -= num2;
+                        percent -= reduction;
                     }
                 }
             }
         }
-        return UnityEngine.Mathf.Clamp(result * num / 100, 0, 100);
+        return Mathf.Clamp(result * percent / 100, 0, 100);
     }
 }

@@ -493,7 +493,7 @@ public partial class DateFile : MonoBehaviour
             }
             //获取气运专精对应的5类功法（基础，内功，绝技，轻功，秘术）
             var dictionary = this.qiValueStateDate[this.GetActorQiTyp(actorId)];
-            int[] array2 = new int[]
+            int[] qiStateTyps = new int[]
             {
                 0,
                 int.Parse(dictionary[1]),
@@ -504,73 +504,73 @@ public partial class DateFile : MonoBehaviour
             //筛选最低要求的功法
             int gongFaId2 = 0;
             //筛选相克属性出一个功法下
-            var qiData1 = baseData[0];
+            var coreCandidates = baseData[0];
             // The first core slot goes to the highest-scoring core technique. It gains 100 when
             // its type matches either favoured type of the qi state, gains 100 when it matches the
             // actor's attribute in entry 19, and loses 100 when its type matches either
             // disfavoured type. Only a positive total can be chosen, so if every candidate scores
             // 0 or less the slot stays 0.
-            if(qiData1.Count > 0)
+            if(coreCandidates.Count > 0)
             {
-                int num7 = 0;
+                int bestScore = 0;
                 int index = 0;
-                for(int i = 0; i < qiData1.Count; i++)
+                for(int i = 0; i < coreCandidates.Count; i++)
                 {
-                    var data = qiData1[i];
+                    var data = coreCandidates[i];
                     int gongFaId3 = data[0];
-                    var data2 = this.gongFaDate[gongFaId3];
-                    int num8 = int.Parse(data2[4]);
-                    int num9 = data[1] + int.Parse(data2[14]);
-                    num9 -= (num8 == array2[3] || num8 == array2[4]) ? 100 : 0;
-                    num9 += (num8 == array2[1] || num8 == array2[2]) ? 100 : 0;
-                    num9 += (int.Parse(data2[3]) == actorWG) ? 100 : 0;
-                    if(num9 > num7)
+                    var gongFa = this.gongFaDate[gongFaId3];
+                    int candidateTyp = int.Parse(gongFa[4]);
+                    int score = data[1] + int.Parse(gongFa[14]);
+                    score -= (candidateTyp == qiStateTyps[3] || candidateTyp == qiStateTyps[4]) ? 100 : 0;
+                    score += (candidateTyp == qiStateTyps[1] || candidateTyp == qiStateTyps[2]) ? 100 : 0;
+                    score += (int.Parse(gongFa[3]) == actorWG) ? 100 : 0;
+                    if(score > bestScore)
                     {
-                        num7 = num9;
+                        bestScore = score;
                         index = i;
                         gongFaId2 = gongFaId3;
                     }
                 }
                 if(gongFaId2 != 0)
                 {
-                    qiData1.Remove(qiData1[index]);
+                    coreCandidates.Remove(coreCandidates[index]);
                 }
             }
-            int[] array4 = equplist[0];
-            array4[0] = gongFaId2;
+            int[] coreSlots = equplist[0];
+            coreSlots[0] = gongFaId2;
             // If no core technique was found, this reads the entry for technique id 0, so the
             // table must contain an id 0 row.
             int gongFaTyp = int.Parse(this.gongFaDate[gongFaId2][4]);
             for(int i = 1; i < size[0]; i++)
             {
-                int size2 = 0;
+                int bestScore = 0;
                 int index = 0;
                 int gongFaId4 = 0;
-                for(int j = 0; j < qiData1.Count; j++)
+                for(int j = 0; j < coreCandidates.Count; j++)
                 {
-                    var data = qiData1[j];
+                    var data = coreCandidates[j];
                     int gongFaId5 = data[0];
-                    var data2 = gongFaDate[gongFaId5];
-                    int num14 = int.Parse(data2[14]);
+                    var gongFa = gongFaDate[gongFaId5];
+                    int weight = int.Parse(gongFa[14]);
                     // A weight of 99999 marks a forced pick. It is taken whenever seen, and the
                     // last such entry in the list wins regardless of score.
-                    if(num14 == 99999)
+                    if(weight == 99999)
                     {
-                        size2 = num14;
+                        bestScore = weight;
                         index = j;
                         gongFaId4 = gongFaId5;
                     }
                     else
                     {
-                        int num15 = int.Parse(data2[4]);
-                        int num16 = data[1] + num14;
+                        int candidateTyp = int.Parse(gongFa[4]);
+                        int score = data[1] + weight;
                         // Remaining core slots favour techniques of type 0 or of the same type as
                         // the first core technique, plus the attribute match, each worth 100.
-                        num16 += (num15 == 0 || num15 == gongFaTyp) ? 100 : 0;
-                        num16 += (int.Parse(data2[3]) == actorWG) ? 100 : 0;
-                        if(num16 > size2)
+                        score += (candidateTyp == 0 || candidateTyp == gongFaTyp) ? 100 : 0;
+                        score += (int.Parse(gongFa[3]) == actorWG) ? 100 : 0;
+                        if(score > bestScore)
                         {
-                            size2 = num16;
+                            bestScore = score;
                             index = j;
                             gongFaId4 = gongFaId5;
                         }
@@ -579,11 +579,11 @@ public partial class DateFile : MonoBehaviour
                 //检索到功法时将其移除
                 if(gongFaId4 > 0)
                 {
-                    array4[i] = gongFaId4;
-                    qiData1.Remove(qiData1[index]);
+                    coreSlots[i] = gongFaId4;
+                    coreCandidates.Remove(coreCandidates[index]);
                     // Once candidates run out the loop stops early, leaving the remaining slots at
                     // 0.
-                    if(qiData1.Count <= 0)
+                    if(coreCandidates.Count <= 0)
                     {
                         break;
                     }
@@ -600,36 +600,36 @@ public partial class DateFile : MonoBehaviour
             //筛选其它类型的功法
             for(int i = 1; i < 5; i++)
             {
-                int[] array5 = equplist[i];
-                var qiData = baseData[i];
+                int[] slots = equplist[i];
+                var candidates = baseData[i];
                 for(int j = 0; j < size[i]; j++)
                 {
-                    int size3 = 0;
+                    int bestScore = 0;
                     int index = 0;
                     int gongFaId6 = 0;
-                    for(int k = 0; k < qiData.Count; k++)
+                    for(int k = 0; k < candidates.Count; k++)
                     {
-                        var data = qiData[k];
+                        var data = candidates[k];
                         int gongFaId7 = data[0];
-                        var data2 = this.gongFaDate[gongFaId7];
-                        int num17 = int.Parse(data2[14]);
-                        if(num17 == 99999)
+                        var gongFa = this.gongFaDate[gongFaId7];
+                        int weight = int.Parse(gongFa[14]);
+                        if(weight == 99999)
                         {
-                            size3 = num17;
+                            bestScore = weight;
                             index = k;
                             gongFaId6 = gongFaId7;
                         }
                         else
                         {
-                            int num18 = int.Parse(data2[4]);
-                            int num19 = data[1] + num17;
+                            int candidateTyp = int.Parse(gongFa[4]);
+                            int score = data[1] + weight;
                             // The other groups are scored against the first core technique's type,
                             // not against the qi state.
-                            num19 += (num18 == 0 || num18 == gongFaTyp) ? 100 : 0;
-                            num19 += (int.Parse(data2[3]) == actorWG) ? 100 : 0;
-                            if(num19 > size3)
+                            score += (candidateTyp == 0 || candidateTyp == gongFaTyp) ? 100 : 0;
+                            score += (int.Parse(gongFa[3]) == actorWG) ? 100 : 0;
+                            if(score > bestScore)
                             {
-                                size3 = num19;
+                                bestScore = score;
                                 index = k;
                                 gongFaId6 = gongFaId7;
                             }
@@ -637,9 +637,9 @@ public partial class DateFile : MonoBehaviour
                     }
                     if(gongFaId6 > 0)
                     {
-                        array5[j] = gongFaId6;
-                        qiData.Remove(qiData[index]);
-                        if(qiData.Count <= 0)
+                        slots[j] = gongFaId6;
+                        candidates.Remove(candidates[index]);
+                        if(candidates.Count <= 0)
                         {
                             break;
                         }

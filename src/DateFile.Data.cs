@@ -144,16 +144,16 @@ public partial class DateFile : MonoBehaviour
         {
             return this.actorsDate[actorId][key];
         }
-        int num = int.Parse(this.actorsDate[actorId][key]);
+        int value = int.Parse(this.actorsDate[actorId][key]);
         for (int i = 0; i < 12; i++)
         {
             int itemId = int.Parse(this.actorsDate[actorId][301 + i]);
             if (itemId > 0)
             {
-                num += int.Parse(this.GetItemDate(itemId, 50000 + key, true));
+                value += int.Parse(this.GetItemDate(itemId, 50000 + key, true));
             }
         }
-        return num.ToString();
+        return value.ToString();
     }
 
     /// <summary>获取物品数据，缺少的字段为 0</summary>
@@ -437,8 +437,8 @@ public partial class DateFile : MonoBehaviour
     /// <param name="withGongFa">计入装备功法给予的真气</param>
     public int GetMaxGongFaSp(int actorId, int typ, bool withGongFa)
     {
-        int num = this.GetActorValue(actorId, 31 + typ, false);
-        return withGongFa ? num + this.GetActorValue(actorId, 35 + typ, false) : num;
+        int maxSp = this.GetActorValue(actorId, 31 + typ, false);
+        return withGongFa ? maxSp + this.GetActorValue(actorId, 35 + typ, false) : maxSp;
     }
 
     /// <summary>为其他角色选择武器（装备栏 301 至 303）</summary>

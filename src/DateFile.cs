@@ -1106,10 +1106,10 @@ public partial class DateFile : MonoBehaviour
     {
         int result = int.Parse(this.gongFaDate[gongFaId][9]);
         int percent = 100;
-        var gongFa = new Dictionary<int, int[]>(this.GetActorEquipGongFa(actorId));
-        for(int i = 0; i < gongFa[0].Length; i++)
+        var equipGongFaList = new Dictionary<int, int[]>(this.GetActorEquipGongFa(actorId));
+        for(int i = 0; i < equipGongFaList[0].Length; i++)
         {
-            int coreGongFaId = gongFa[0][i];
+            int coreGongFaId = equipGongFaList[0][i];
             if(coreGongFaId > 0 && GetGongFaFLevel(actorId, coreGongFaId) >= 5)
             {
                 int key = int.Parse(this.gongFaDate[coreGongFaId][103 + this.GetGongFaFTyp(actorId, coreGongFaId)]);
